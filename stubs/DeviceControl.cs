@@ -1,7 +1,6 @@
 // Stand-in for the screen editor's SDK (BradeVel.BaseClasses.EditDriver), which can't be had here:
 // the base address panel with its device-type combo, address box and separator button.
 using System.Collections;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace BradeVel.BaseClasses.EditDriver
