@@ -393,6 +393,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			}
 			SignalName dlg = new SignalName(this);
 			dlg.ShowDialog(); 
+			dlg.Dispose();
 		}
 
 	//*****************

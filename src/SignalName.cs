@@ -111,6 +111,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			this.tbSearch.TextAlign = ((System.Windows.Forms.HorizontalAlignment)(resources.GetObject("tbSearch.TextAlign")));
 			this.tbSearch.Visible = ((bool)(resources.GetObject("tbSearch.Visible")));
 			this.tbSearch.WordWrap = ((bool)(resources.GetObject("tbSearch.WordWrap")));
+			this.tbSearch.KeyDown += new System.Windows.Forms.KeyEventHandler(this.tbSearch_KeyDown);
+			this.tbSearch.PreviewKeyDown += new System.Windows.Forms.PreviewKeyDownEventHandler(this.tbSearch_PreviewKeyDown);
 			// 
 			// btSearch
 			// 
@@ -217,6 +219,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			this.Text = resources.GetString("$this.Text");
 			this.SizeChanged += new System.EventHandler(this.ReferenceSizeChange);
 			this.Paint += new System.Windows.Forms.PaintEventHandler(this.lbSignalName_Paint);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.SignalName_Closing);
 			this.ResumeLayout(false);
 
 		}
@@ -390,6 +393,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 		private void lb_SelectedIndexChange(object sender, System.EventArgs e)
 		{
 			//グローバル変数設定
+			if (lbSignalName.SelectedItem == null)	//一覧が空で選択が無いときはアドレスを変えない
+				return;
 			string buff = lbSignalName.SelectedItem.ToString();
 			// Address is the 4 characters after the 2-character type, or after the 1-character
 			// type "A".
@@ -411,7 +416,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 					str = str + ".00";
 				}
 			}
-			// Written at once as a live preview; Cancel restores oldstrAddress.
+			// Written at once as a live preview; Cancel or the close box restores oldstrAddress.
 			controls1.strAddress = str;
 			controls1.Invalidate();
 			controls1.Update();
@@ -451,12 +456,31 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			this.Close();
 		}
 
+		private void SignalName_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			// Select と Cancel 以外 (閉じるボックス) で閉じたときも Cancel と同じく元のアドレスに戻す
+			if (DeviceControl.SignalFlag == true)
+			{
+				controls1.strAddress = oldstrAddress;
+				controls1.Invalidate();
+				controls1.Update();
+				DeviceControl.SignalFlag=false;
+			}
+		}
+
 		private void tbSearch_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			if (e.KeyCode == System.Windows.Forms.Keys.Enter)
 			{
 				btSearch_Click(sender,e);
 			}
+		}
+
+		private void tbSearch_PreviewKeyDown(object sender, System.Windows.Forms.PreviewKeyDownEventArgs e)
+		{
+			// 検索欄の Enter は AcceptButton (選択) ではなく tbSearch_KeyDown で検索にする
+			if (e.KeyCode == System.Windows.Forms.Keys.Enter)
+				e.IsInputKey = true;
 		}
 
 		private void lb_DoubleClick(object sender, System.EventArgs e)

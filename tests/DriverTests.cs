@@ -37,11 +37,11 @@ namespace BradeVel.Drivers.LORLERIO_CMPW.Tests
 		}
 
 		// bnDetails_Click と同じ準備をして一覧を開きます (ShowDialog の代わりに Show).
-		private SignalName OpenList( string strGroup, ushort usModel, string strAddress, string strFile, out DeviceControl panel )
+		private SignalName OpenList( string strGroup, ushort usModel, string strAddress, string strFile, out DeviceControl panel, string strType = null )
 		{
 			panel = Panel( strGroup, usModel, strAddress );
 			Assert.Equal( 0u, panel.UpdateData( false ) );
-			panel.strDeviceType = Text( panel, "ComboDeviceType" );
+			panel.strDeviceType = strType ?? Text( panel, "ComboDeviceType" );
 			panel.strAddress = Text( panel, "EditAddress" );
 			panel.path = Path.Combine( Path.GetDirectoryName( typeof( SignalName ).Assembly.Location ), "SDF", strFile );
 			DeviceControl.SignalFlag = true;
@@ -157,17 +157,36 @@ namespace BradeVel.Drivers.LORLERIO_CMPW.Tests
 			}
 		}
 
+		// strButton が null のときは閉じるボックスと同じ Close で閉じます
 		[Theory]
 		[InlineData( "btSelect", "0000.00" )]
 		[InlineData( "btCancle", "0001.01" )]
-		public void SelectKeepsTheChoiceAndCancelPutsTheAddressBack( string strButton, string strAddress )
+		[InlineData( null, "0001.01" )]
+		public void SelectKeepsTheChoiceAndCancelOrClosePutsTheAddressBack( string strButton, string strAddress )
 		{
 			DeviceControl panel;
 			using ( SignalName dlg = OpenList( "guibitdevice", 0, "C00001.01", "E5_N.sdf", out panel ) )
 			{
 				( (ListBox)dlg.Controls["lbSignalName"] ).SelectedIndex = 0;
-				Click( dlg, strButton );
+				if ( strButton == null )
+					dlg.Close();
+				else
+					Click( dlg, strButton );
 				Assert.Equal( strAddress, panel.strAddress );
+				Assert.False( DeviceControl.SignalFlag );
+			}
+		}
+
+		// 一覧に無い種別 (コンボに手入力) では一覧が空のまま
+		[Fact]
+		public void SelectOnAnEmptyListKeepsTheAddress()
+		{
+			DeviceControl panel;
+			using ( SignalName dlg = OpenList( "guibitdevice", 0, "C00001.01", "E5_N.sdf", out panel, "C2" ) )
+			{
+				Assert.Equal( 0, ( (ListBox)dlg.Controls["lbSignalName"] ).Items.Count );
+				Click( dlg, "btSelect" );
+				Assert.Equal( "0001.01", panel.strAddress );
 				Assert.False( DeviceControl.SignalFlag );
 			}
 		}
