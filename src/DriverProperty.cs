@@ -29,24 +29,24 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
             {
                 // 接続先ポート
 				case "guiportsio":
-                    DriverControl = (IDriverControl)new PortSIOControl();
+                    DriverControl = new PortSIOControl();
                     break;
 
                 // 機器前画面
 				case "guimachinesio":
-                    DriverControl = (IDriverControl)new MachineSIOControl();
+                    DriverControl = new MachineSIOControl();
                     break;
 
 				case "guibitdevice":
-					DriverControl = (IDriverControl)new DeviceControl();
+					DriverControl = new DeviceControl();
 					break;
 				
 				case "guiworddevice":
-					DriverControl = (IDriverControl)new DeviceControl();
+					DriverControl = new DeviceControl();
 					break;
 
 				case "guidsystemdevice":
-					DriverControl = (IDriverControl)new DeviceControl();
+					DriverControl = new DeviceControl();
 					break;
 
 				default:
