@@ -112,9 +112,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
         /// <returns>ドライバ名を返却します。</returns>
         public override object GetPropertyName(uint DriverID)
 	{
-		// base.GetType() still gives the runtime type, so this is the same resource set
-		// DeviceControl reads. GetString returns null if the key is missing.
-		string strResObjName = base.GetType().Namespace + ".String";
+		// The same resource set DeviceControl reads. GetString returns null if the key is missing.
+		string strResObjName = this.GetType().Namespace + ".String";
 
 		ResourceManager resource = new ResourceManager(
 			strResObjName,
@@ -130,7 +129,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
         /// <returns>開発元を返却します。</returns>
         public override object GetPropertyMakerName(uint DriverID)
 	{
-		string strResObjName = base.GetType().Namespace + ".String";
+		string strResObjName = this.GetType().Namespace + ".String";
 
 		ResourceManager resource = new ResourceManager(
 			strResObjName,
