@@ -65,8 +65,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			ResourceManager resources = new ResourceManager(typeof(DeviceControl));
 			this.bnDetails = new System.Windows.Forms.Button();
 			this.SuspendLayout();
-			this.bnDetails.AccessibleDescription = ((string)(resources.GetString("bnDetails.AccessibleDescription")));
-			this.bnDetails.AccessibleName = ((string)(resources.GetString("bnDetails.AccessibleName")));
+			this.bnDetails.AccessibleDescription = resources.GetString("bnDetails.AccessibleDescription");
+			this.bnDetails.AccessibleName = resources.GetString("bnDetails.AccessibleName");
 			this.bnDetails.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("bnDetails.Anchor")));
 			this.bnDetails.BackgroundImage = ((System.Drawing.Image)(resources.GetObject("bnDetails.BackgroundImage")));
 			this.bnDetails.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("bnDetails.Dock")));
@@ -234,8 +234,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			if ( 0 == m_Tbl.Count )
 				return 0xffffffff;
 
-			object DriverIDObject = m_api["dev,model"];
-			ushort DriverId = Convert.ToUInt16( DriverIDObject );
+			ushort DriverId = Convert.ToUInt16( m_api["dev,model"] );
 
 			string Address;
 
@@ -268,8 +267,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 				ushort DevType;
 				// The type code is read little-endian from bytes 2 and 3. For example, 0x84 and
 				// 0x00 give 0x0084, which maps to "C5".
-				DevType = (ushort)(DeviceItem[2]);
-				DevType |= (ushort)(((ushort)DeviceItem[3]) << 8);
+				DevType = DeviceItem[2];
+				DevType |= (ushort)(DeviceItem[3] << 8);
 				
 				string cmbDevTypeText = (string)m_Tbl[(int)DevType];
 				
@@ -321,8 +320,8 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 					// SOC<- STR変換できたため、個別項目に戻す
 					ushort DevType;
-					DevType = (ushort)(DeviceItem[2]);
-					DevType |= (ushort)(((ushort)DeviceItem[3]) << 8);
+					DevType = DeviceItem[2];
+					DevType |= (ushort)(DeviceItem[3] << 8);
 
 					string cmbDevTypeText = (string)m_Tbl[(int)DevType];
 
