@@ -24,18 +24,18 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 		private System.Windows.Forms.Button btCancle;
 		private bool bPaint = false;
 
-		private DeviceControl controls1 = new DeviceControl();
+		private DeviceControl deviceControl = new DeviceControl();
 		private int iWindowWidth = 0, iWindowHeight = 0;
 		private int iFixedDistance = 0;
 
 		private Container components = null;
 
-		public SignalName(DeviceControl controls2)
+		public SignalName(DeviceControl control)
 		{
 			InitializeComponent();
-			controls1 = controls2;
+			deviceControl = control;
 			// Kept so Cancel can put back the address the control had when the dialog opened.
-			oldstrAddress = controls1.strAddress;
+			oldstrAddress = deviceControl.strAddress;
 			m_resxString = new ResourceManager("BradeVel.Drivers.LORLERIO_CMPW.String",Assembly.GetExecutingAssembly());
 			ControlInitialize();
 		}
@@ -238,7 +238,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 			try
 			{
-				StreamReader sr = File.OpenText(controls1.path);
+				StreamReader sr = File.OpenText(deviceControl.path);
 
 				string sline;
 				string start=null;
@@ -248,10 +248,10 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 				// Any other type leaves start and last null, so the seek reads to end of file and
 				// the list stays empty.
-				switch (controls1.strDeviceType)
+				switch (deviceControl.strDeviceType)
 				{
 				case "C0":
-					if (controls1.BitFlag == true)
+					if (deviceControl.BitFlag == true)
 					{
 						start = "[C0-SigData]-B";
 						last = "[C0-SigDataEnd]-B";
@@ -363,18 +363,18 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 				// ファイルを閉じる
 				sr.Close();
 
-				edit = controls1.strAddress;			//信号名称取得
-				if (controls1.BitFlag == true)		//３２ビットに対応する信号名称設定
+				edit = deviceControl.strAddress;			//信号名称取得
+				if (deviceControl.BitFlag == true)		//３２ビットに対応する信号名称設定
 				{
 					// Bit mode drops the last three characters of the address, e.g. "0100.00"
 					// becomes "0100", except for C0 addresses whose fourth character is "1". The
 					// address needs at least four characters here.
-					if (!(controls1.strDeviceType == "C0" && edit.Substring(3,1) == "1"))
+					if (!(deviceControl.strDeviceType == "C0" && edit.Substring(3,1) == "1"))
 						edit = edit.Substring(0,edit.Length - 3);
 				}
 				// List lines start with the device type, so prefixing it lets the search match the
 				// current address.
-				edit = controls1.strDeviceType + edit;
+				edit = deviceControl.strDeviceType + edit;
 
 				if (!SearchIdentifer(edit,true))
 				{
@@ -399,11 +399,11 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			// Address is the 4 characters after the 2-character type, or after the 1-character
 			// type "A".
 			string str = buff.Substring(2,4);
-			if (controls1.strDeviceType == "A")
+			if (deviceControl.strDeviceType == "A")
 			{
 				str = buff.Substring(1,4);
 			}
-			if (controls1.BitFlag == true)
+			if (deviceControl.BitFlag == true)
 			{
 				// In bit mode, a "." at index 6 means the line carries a sub-address and 7
 				// characters are taken; otherwise ".00" is added.
@@ -417,9 +417,9 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 				}
 			}
 			// Written at once as a live preview; Cancel or the close box restores oldstrAddress.
-			controls1.strAddress = str;
-			controls1.Invalidate();
-			controls1.Update();
+			deviceControl.strAddress = str;
+			deviceControl.Invalidate();
+			deviceControl.Update();
 		}
 
 		private void btSelect_Click(object sender, System.EventArgs e)
@@ -449,9 +449,9 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 		private void btCancle_Click(object sender, System.EventArgs e)
 		{
-			controls1.strAddress = oldstrAddress;
-			controls1.Invalidate();
-			controls1.Update();
+			deviceControl.strAddress = oldstrAddress;
+			deviceControl.Invalidate();
+			deviceControl.Update();
 			DeviceControl.SignalFlag=false;
 			this.Close();
 		}
@@ -461,9 +461,9 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			// Select と Cancel 以外 (閉じるボックス) で閉じたときも Cancel と同じく元のアドレスに戻す
 			if (DeviceControl.SignalFlag == true)
 			{
-				controls1.strAddress = oldstrAddress;
-				controls1.Invalidate();
-				controls1.Update();
+				deviceControl.strAddress = oldstrAddress;
+				deviceControl.Invalidate();
+				deviceControl.Update();
 				DeviceControl.SignalFlag=false;
 			}
 		}
@@ -488,10 +488,10 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 			try
 			{
 				System.Drawing.Point p = this.lbSignalName.PointToClient(Control.MousePosition);
-				int point = this.lbSignalName.IndexFromPoint(p);
+				int index = this.lbSignalName.IndexFromPoint(p);
 				// Acts only when the double-click lands on an item; IndexFromPoint gives -1 over
 				// empty space.
-				if (point != -1)
+				if (index != -1)
 				{
 					btSelect_Click(sender, e);
 				}
