@@ -24,7 +24,7 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 		private System.Windows.Forms.Button btCancle;
 		private bool bPaint = false;
 
-		private DeviceControl deviceControl = new DeviceControl();
+		private DeviceControl deviceControl;
 		private int iWindowWidth = 0, iWindowHeight = 0;
 		private int iFixedDistance = 0;
 
