@@ -550,33 +550,31 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 		private void ReferenceSizeChange(object sender, System.EventArgs e)
 		{
-			Point p,point,textbox,ok;
+			Point point,textbox,ok;
 
-			p = this.Location;
 			//SearchText TextBox ****************************************************
 			textbox = this.tbSearch.Location;										//現在の座標を取得
-			// p cancels out, so each control only moves by the change in form height, e.g. 20
-			// pixels taller moves it down 20.
-			point = new Point(p.X + textbox.X - p.X
-				, p.Y + textbox.Y - p.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			// Moves down by the change in form height, e.g. 20 pixels taller moves it down 20.
+			point = new Point(textbox.X
+				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			tbSearch.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//OKButton            ********************************
 			textbox = btSelect.Location;											//現在の座標を取得
-			point = new Point(p.X + textbox.X - p.X
-				, p.Y + textbox.Y - p.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			point = new Point(textbox.X
+				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btSelect.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//Search Button         ****************************************************
 			textbox = this.btSearch.Location;										//現在の座標を取得
-			point = new Point(p.X + textbox.X - p.X + this.Width - iWindowWidth
-				, p.Y + textbox.Y - p.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			point = new Point(textbox.X + this.Width - iWindowWidth
+				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btSearch.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//Cancle Button         ****************************************************
 			textbox = this.btCancle.Location;										//現在の座標を取得
-			point = new Point(p.X + textbox.X - p.X + this.Width - iWindowWidth
-				, p.Y + textbox.Y - p.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			point = new Point(textbox.X + this.Width - iWindowWidth
+				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btCancle.Location = point;												//新しい座標を設定
 			//**********************************************************************
             //IDENTIFIER ListBox ****************************************************************
