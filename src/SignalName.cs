@@ -550,43 +550,43 @@ namespace BradeVel.Drivers.LORLERIO_CMPW
 
 		private void ReferenceSizeChange(object sender, System.EventArgs e)
 		{
-			Point point,textbox,ok;
+			Point point,location,ok;
 
 			//SearchText TextBox ****************************************************
-			textbox = this.tbSearch.Location;										//現在の座標を取得
+			location = this.tbSearch.Location;										//現在の座標を取得
 			// Moves down by the change in form height, e.g. 20 pixels taller moves it down 20.
-			point = new Point(textbox.X
-				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			point = new Point(location.X
+				, location.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			tbSearch.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//OKButton            ********************************
-			textbox = btSelect.Location;											//現在の座標を取得
-			point = new Point(textbox.X
-				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			location = btSelect.Location;											//現在の座標を取得
+			point = new Point(location.X
+				, location.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btSelect.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//Search Button         ****************************************************
-			textbox = this.btSearch.Location;										//現在の座標を取得
-			point = new Point(textbox.X + this.Width - iWindowWidth
-				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			location = this.btSearch.Location;										//現在の座標を取得
+			point = new Point(location.X + this.Width - iWindowWidth
+				, location.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btSearch.Location = point;												//新しい座標を設定
 			//**********************************************************************
 			//Cancle Button         ****************************************************
-			textbox = this.btCancle.Location;										//現在の座標を取得
-			point = new Point(textbox.X + this.Width - iWindowWidth
-				, textbox.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
+			location = this.btCancle.Location;										//現在の座標を取得
+			point = new Point(location.X + this.Width - iWindowWidth
+				, location.Y + this.Height - iWindowHeight);				//サイズ変更後の移動座標を算出
 			btCancle.Location = point;												//新しい座標を設定
 			//**********************************************************************
             //IDENTIFIER ListBox ****************************************************************
 			lbSignalName.Width = lbSignalName.Width + this.Width - iWindowWidth;	//サイズ変更後の幅を算出および代入
 			lbSignalName.Height = lbSignalName.Height + this.Height - iWindowHeight;//サイズ変更後の高さを算出および代入
-			textbox = this.lbSignalName.Location;
+			location = this.lbSignalName.Location;
 			ok = this.btSelect.Location;
-			int distance = ok.Y - textbox.Y - lbSignalName.Height;
+			int distance = ok.Y - location.Y - lbSignalName.Height;
 			// Keeps the list from growing into the buttons' gap.
 			if (distance < iFixedDistance )
 			{
-				lbSignalName.Height = ok.Y - textbox.Y - iFixedDistance;
+				lbSignalName.Height = ok.Y - location.Y - iFixedDistance;
 			}
 			//***********************************************************************************
 			//ウィンドウサイズ最新化
